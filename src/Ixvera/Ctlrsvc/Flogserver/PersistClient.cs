@@ -53,12 +53,12 @@ namespace Ixvera.Ctlrsvc.Flogserver
             Dus.Trace2("");
             bool status = false;
             /* Get flogserver resource which is having the pesister attributes */
-            IResource ecuResource = mPersistSession.GetResourceByPath("RES_CTLRSVC_SETTINGS/RES_FLOGSERVER", out status);
+            IResource flogserverResource = mPersistSession.GetResourceByPath("RES_CTLRSVC_SETTINGS/RES_FLOGSERVER", out status);
             Dus.Assert(status, "RES_FLOGSERVER not found");
             // Checking the attribute first avoids reading a value that is not present on the
             // resource.
-            Dus.Assert(ecuResource.HasAttribute(Attr.ATTR_FLOG_SERVER_ROOT_FOLDER), "ATTR_FLOG_SERVER_ROOT_FOLDER not found");
-            return ecuResource.GetStringAttribute(Attr.ATTR_FLOG_SERVER_ROOT_FOLDER);
+            Dus.Assert(flogserverResource.HasAttribute(Attr.ATTR_FLOG_SERVER_ROOT_FOLDER), "ATTR_FLOG_SERVER_ROOT_FOLDER not found");
+            return flogserverResource.GetStringAttribute(Attr.ATTR_FLOG_SERVER_ROOT_FOLDER);
         }
 
         /// <summary>
@@ -69,10 +69,10 @@ namespace Ixvera.Ctlrsvc.Flogserver
             Dus.Trace2("");
             bool status = false;
             /* Get flogserver resource which is having the pesister attributes */
-            IResource ecuResource = mPersistSession.GetResourceByPath("RES_CTLRSVC_SETTINGS/RES_FLOGSERVER", out status);
+            IResource flogserverResource = mPersistSession.GetResourceByPath("RES_CTLRSVC_SETTINGS/RES_FLOGSERVER", out status);
             Dus.Assert(status, "RES_FLOGSERVER not found");
-            Dus.Assert(ecuResource.HasAttribute(Attr.ATTR_FLOG_SERVER_PORT), "ATTR_FLOG_SERVER_PORT not found");
-            return ecuResource.GetIntAttribute(Attr.ATTR_FLOG_SERVER_PORT);
+            Dus.Assert(flogserverResource.HasAttribute(Attr.ATTR_FLOG_SERVER_PORT), "ATTR_FLOG_SERVER_PORT not found");
+            return flogserverResource.GetIntAttribute(Attr.ATTR_FLOG_SERVER_PORT);
 
         }
 
@@ -80,10 +80,10 @@ namespace Ixvera.Ctlrsvc.Flogserver
             Dus.Trace2("");
             bool status = false;
             /* Get flogserver resource which is having the pesister attributes */
-            IResource ecuResource = mPersistSession.GetResourceByPath("RES_CTLRSVC_SETTINGS/RES_FLOGSERVER", out status);
+            IResource flogserverResource = mPersistSession.GetResourceByPath("RES_CTLRSVC_SETTINGS/RES_FLOGSERVER", out status);
             Dus.Assert(status, "RES_FLOGSERVER not found");
-            Dus.Assert(ecuResource.HasAttribute(Attr.ATTR_FLOG_SERVER_CONFIGURATION_FILE_PATH), "ATTR_FLOG_SERVER_CONFIGURATION_FILE_PATH not found");
-            return ecuResource.GetStringAttribute(Attr.ATTR_FLOG_SERVER_CONFIGURATION_FILE_PATH);
+            Dus.Assert(flogserverResource.HasAttribute(Attr.ATTR_FLOG_SERVER_CONFIGURATION_FILE_PATH), "ATTR_FLOG_SERVER_CONFIGURATION_FILE_PATH not found");
+            return flogserverResource.GetStringAttribute(Attr.ATTR_FLOG_SERVER_CONFIGURATION_FILE_PATH);
         }
 
         public string GetDprintfFolder()
@@ -91,10 +91,10 @@ namespace Ixvera.Ctlrsvc.Flogserver
             Dus.Trace2("");
             bool status = false;
             /* Get flogserver resource which is having the pesister attributes */
-            IResource ecuResource = mPersistSession.GetResourceByPath("RES_CTLRSVC_SETTINGS/RES_FLOGSERVER", out status);
+            IResource flogserverResource = mPersistSession.GetResourceByPath("RES_CTLRSVC_SETTINGS/RES_FLOGSERVER", out status);
             Dus.Assert(status, "RES_FLOGSERVER not found");
-            Dus.Assert(ecuResource.HasAttribute(Attr.ATTR_FLOG_SERVER_DPRINTF_FOLDER), "ATTR_FLOG_SERVER_DPRINTF_FOLDER not found");
-            return ecuResource.GetStringAttribute(Attr.ATTR_FLOG_SERVER_DPRINTF_FOLDER);
+            Dus.Assert(flogserverResource.HasAttribute(Attr.ATTR_FLOG_SERVER_DPRINTF_FOLDER), "ATTR_FLOG_SERVER_DPRINTF_FOLDER not found");
+            return flogserverResource.GetStringAttribute(Attr.ATTR_FLOG_SERVER_DPRINTF_FOLDER);
         }
     }
 }
